@@ -94,7 +94,8 @@ public static class Host
                     AudioSource a => $"{(a.isPlaying ? " playing," : "")} sounds [{string.Join(", ", a.played)}] volume {a.volume}",
                     MeshRenderer r => (r.enabled ? " shown" : " hidden") + string.Concat(r.material.colors.Select(p => $" {p.Key}={p.Value}")),
                     Renderer r => r.enabled ? " shown" : " hidden",
-                    MonoBehaviour m => $" {m.GetType().Name}{(m.enabled ? "" : " (disabled)")} {Fields(m)}",
+                    RectTransform r => " anchored " + r.anchoredPosition3D,
+                    MonoBehaviour m => $" {m.GetType().Name}{(m.enabled ? "" : " (disabled)")}{Fields(m)}",
                     _ => ""
                 });
             text.Append('\n');
@@ -102,8 +103,8 @@ public static class Host
         return text.ToString();
     }
 
-    private static string Fields(MonoBehaviour script) => string.Join(" ", script.GetType()
+    private static string Fields(MonoBehaviour script) => string.Concat(script.GetType()
         .GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)
         .Where(f => f.FieldType == typeof(int) || f.FieldType == typeof(float) || f.FieldType == typeof(bool))
-        .Select(f => f.Name + "=" + f.GetValue(script)));
+        .Select(f => " " + f.Name + "=" + f.GetValue(script)));
 }
