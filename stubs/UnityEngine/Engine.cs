@@ -58,11 +58,14 @@ namespace UnityEngine
                 s.started = true;
                 Call(s, "Start");
             }
-            foreach (var s in scripts.Where(s => s.enabled && s.started && Live(s)))
-                Call(s, "FixedUpdate");
+            void Each(string message)
+            {
+                foreach (var s in scripts.Where(s => s.enabled && s.started && Live(s)))
+                    Call(s, message);
+            }
+            Each("FixedUpdate");
             Contacts();
-            foreach (var s in scripts.Where(s => s.enabled && s.started && Live(s)))
-                Call(s, "Update");
+            Each("Update");
             foreach (var r in routines.ToList())
             {
                 if (!Live(r.owner))
@@ -119,7 +122,8 @@ namespace UnityEngine
                     var b = boxes[j];
                     if (a.GetComponent<Rigidbody2D>() == null && b.GetComponent<Rigidbody2D>() == null)
                         continue;
-                    if (!a.Overlaps(b.Min, b.Max))
+                    var (min, max) = b.Bounds();
+                    if (!a.Overlaps(min, max))
                         continue;
                     touching.Add((a, b));
                     if (contacts.Contains((a, b)))

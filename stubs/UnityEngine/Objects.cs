@@ -111,9 +111,14 @@ namespace UnityEngine
             get => parent == null ? localPosition : parent.position + Scaled(parent.lossyScale, localPosition);
             set
             {
-                var s = parent == null ? new Vector3(1, 1, 1) : parent.lossyScale;
-                var d = parent == null ? value : value - parent.position;
-                localPosition = new Vector3(d.x / s.x, d.y / s.y, d.z / s.z);
+                if (parent == null)
+                    localPosition = value;
+                else
+                {
+                    var s = parent.lossyScale;
+                    var d = value - parent.position;
+                    localPosition = new Vector3(d.x / s.x, d.y / s.y, d.z / s.z);
+                }
             }
         }
 

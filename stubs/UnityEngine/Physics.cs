@@ -30,34 +30,27 @@ namespace UnityEngine
         public Vector2 offset;
         public Vector2 size = new Vector2(1, 1);
 
-        internal Vector2 Min => Center - Half;
-        internal Vector2 Max => Center + Half;
-
-        private Vector2 Half
+        // The box's world corners: offset and size follow the transform's scale.
+        internal (Vector2 min, Vector2 max) Bounds()
         {
-            get
-            {
-                var s = transform.lossyScale;
-                return new Vector2(size.x * Math.Abs(s.x), size.y * Math.Abs(s.y)) * 0.5f;
-            }
+            var s = transform.lossyScale;
+            var scale = new Vector2(Math.Abs(s.x), Math.Abs(s.y));
+            var center = (Vector2)transform.position + new Vector2(offset.x * scale.x, offset.y * scale.y);
+            var half = new Vector2(size.x * scale.x, size.y * scale.y) * 0.5f;
+            return (center - half, center + half);
         }
 
-        private Vector2 Center
+        internal bool Overlaps(Vector2 min, Vector2 max)
         {
-            get
-            {
-                var s = transform.lossyScale;
-                return (Vector2)transform.position + new Vector2(offset.x * Math.Abs(s.x), offset.y * Math.Abs(s.y));
-            }
+            var box = Bounds();
+            return min.x <= box.max.x && max.x >= box.min.x && min.y <= box.max.y && max.y >= box.min.y;
         }
-
-        internal bool Overlaps(Vector2 min, Vector2 max) =>
-            min.x <= Max.x && max.x >= Min.x && min.y <= Max.y && max.y >= Min.y;
 
         internal bool Overlaps(Vector2 point, float radius)
         {
-            var dx = point.x - Math.Clamp(point.x, Min.x, Max.x);
-            var dy = point.y - Math.Clamp(point.y, Min.y, Max.y);
+            var box = Bounds();
+            var dx = point.x - Math.Clamp(point.x, box.min.x, box.max.x);
+            var dy = point.y - Math.Clamp(point.y, box.min.y, box.max.y);
             return dx * dx + dy * dy <= radius * radius;
         }
     }
