@@ -82,7 +82,7 @@ public class PlayerController : MonoBehaviour
         MovePlayer(speed);
         #region TestMovement
         //Move Left
-        if (Input.GetKeyDown(KeyCode.LeftArrow) && !stageComplete && !turnedOff && !playerIn)
+        if (Input.GetKey(KeyCode.LeftArrow) && !stageComplete && !turnedOff && !playerIn)
         {
             speed = -speedX;
         }
@@ -299,7 +299,7 @@ public class PlayerController : MonoBehaviour
         if (curBattery > 1 && head)
             head = false;
         //Batery Depleted 
-        if (curBattery <= 0)
+        if (curBattery <= 0 && !turnedOff)
         {
             StopMoving();
             turnedOff = true;

@@ -61,46 +61,45 @@ public class TitleScreen : MonoBehaviour {
 	}
 	public void ChangeBG ()
 	{	
-		// Checks run in order and a later match overrides an earlier one; boundary stages such as
-		// 6 can match two. If none matches, the sprite is left unchanged.
+		// Checks run in order and a later match overrides an earlier one, so the furthest world
+		// whose battery count is met wins. If none matches, the sprite is left unchanged.
 		if(stageReached > 0 && stageReached <= 6 && batteryGQtd < 2 )
 		{
 			BG.sprite = BGSprites[0];
 		}
-		if(stageReached >= 6 && stageReached <= 11 && batteryGQtd >= 2)
+		if(stageReached >= 6 && batteryGQtd >= 2)
 		{
 			BG.sprite = BGSprites[1];
 		}
-		if(stageReached >= 11 && stageReached <= 16 && batteryGQtd >= 5)
+		if(stageReached >= 11 && batteryGQtd >= 5)
 		{
 			BG.sprite = BGSprites[2];
 		}
-		if(stageReached >= 16 && stageReached <= 21 && batteryGQtd >= 10)
+		if(stageReached >= 16 && batteryGQtd >= 10)
 		{
 			BG.sprite = BGSprites[3];
 		}
-		if(stageReached >= 21 && stageReached <= 26 && batteryGQtd >= 15)
+		if(stageReached >= 21 && batteryGQtd >= 15)
 		{
 			BG.sprite = BGSprites[4];
 		}
-		if(stageReached >= 26 && stageReached <= 31 && batteryGQtd >= 20)
+		if(stageReached >= 26 && batteryGQtd >= 20)
 		{
 			BG.sprite = BGSprites[5];
 		}
-		if(stageReached >= 31 && stageReached <= 36 && batteryGQtd >= 25)
+		if(stageReached >= 31 && batteryGQtd >= 25)
 		{
 			BG.sprite = BGSprites[6];
 		}
-		if(stageReached >= 36 && stageReached <= 41 && batteryGQtd >= 30)
+		if(stageReached >= 36 && batteryGQtd >= 30)
 		{
 			BG.sprite = BGSprites[7];
 		}
-		// Covers stages 41 to 56, overlapping the next range, which wins when its count is met.
-		if(stageReached >= 41 && stageReached <= 56 && batteryGQtd >= 35)
+		if(stageReached >= 41 && batteryGQtd >= 35)
 		{
 			BG.sprite = BGSprites[8];
 		}
-		if(stageReached >= 46 && stageReached <= 51 && batteryGQtd >= 40)
+		if(stageReached >= 46 && batteryGQtd >= 40)
 		{
 			BG.sprite = BGSprites[9];
 		}
@@ -112,6 +111,7 @@ public class TitleScreen : MonoBehaviour {
 		// listeners except sources that ignore listener volume.
 		if(PlayerPrefs.GetInt("MuteSound") == 1)
 		{
+			isMute = true;
 			AudioListener.volume = 0;
 			muteText.transform.localPosition = new Vector3(-0.72f, 1.5f, 0f);
 			muteText.text = "X";
@@ -168,8 +168,6 @@ public class TitleScreen : MonoBehaviour {
 	}
 	public void Mute()
 	{
-		// isMute starts false regardless of the saved setting, so the first toggle after a load
-		// from muted writes muted again.
 		isMute = !isMute;
 		
 		AudioListener.volume = isMute ? 0 : 1;

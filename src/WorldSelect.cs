@@ -197,9 +197,10 @@ public class WorldSelect : MonoBehaviour
     /// </summary>
     public void UnlockButtons()
     {
-        // The stage ranges of neighbouring blocks overlap by one. At stageReached 11 with 5 or
-        // more batteries, both this block and the next one run.
-        if(stageReached > 5 && stageReached <= 11 && batteryGQtd >= 2)
+        // No block has an upper stage bound, so every step whose battery count is met stays open
+        // at any higher stage count. At stageReached 11 with 5 or more batteries, both this block
+        // and the next one run.
+        if(stageReached > 5 && batteryGQtd >= 2)
         {
             btnNextImg[0].gameObject.SetActive(true);
             btnNext[0].interactable = true;
@@ -207,7 +208,7 @@ public class WorldSelect : MonoBehaviour
 
         }
 
-        if ((stageReached  > 10 && stageReached <= 16) && batteryGQtd >= 5)
+        if ((stageReached  > 10) && batteryGQtd >= 5)
         {
             btnNextImg[0].gameObject.SetActive(true);
             btnNextImg[1].gameObject.SetActive(true);
@@ -218,7 +219,7 @@ public class WorldSelect : MonoBehaviour
             requirements[1].gameObject.SetActive(false);
         }
 
-        if ((stageReached > 15 && stageReached <= 21) && batteryGQtd >= 10)
+        if ((stageReached > 15) && batteryGQtd >= 10)
         {
             btnNextImg[0].gameObject.SetActive(true);
             btnNextImg[1].gameObject.SetActive(true);
@@ -234,7 +235,7 @@ public class WorldSelect : MonoBehaviour
 
         }
 
-        if ((stageReached > 20 && stageReached <= 26) && batteryGQtd >= 15)
+        if ((stageReached > 20) && batteryGQtd >= 15)
         {
             btnNextImg[0].gameObject.SetActive(true);
             btnNextImg[1].gameObject.SetActive(true);
@@ -251,7 +252,7 @@ public class WorldSelect : MonoBehaviour
             requirements[3].gameObject.SetActive(false);
 
         }
-        if ((stageReached > 25 && stageReached <= 31) && batteryGQtd >= 20)
+        if ((stageReached > 25) && batteryGQtd >= 20)
         {
             btnNextImg[0].gameObject.SetActive(true);
             btnNextImg[1].gameObject.SetActive(true);
@@ -272,7 +273,7 @@ public class WorldSelect : MonoBehaviour
 
         }
 
-        if ((stageReached > 30 && stageReached <= 36) && batteryGQtd >= 25)
+        if ((stageReached > 30) && batteryGQtd >= 25)
         {
             btnNextImg[0].gameObject.SetActive(true);
             btnNextImg[1].gameObject.SetActive(true);
@@ -296,7 +297,7 @@ public class WorldSelect : MonoBehaviour
 
         }
 
-        if ((stageReached > 35 && stageReached <= 41) && batteryGQtd >= 30)
+        if ((stageReached > 35) && batteryGQtd >= 30)
         {
             btnNextImg[0].gameObject.SetActive(true);
             btnNextImg[1].gameObject.SetActive(true);
@@ -322,8 +323,6 @@ public class WorldSelect : MonoBehaviour
             requirements[6].gameObject.SetActive(false);
         }
 
-        // From here on there is no upper stage bound, so these blocks stay true for every higher
-        // stage count.
         if ((stageReached > 40) && batteryGQtd >= 35)
         {
             btnNextImg[0].gameObject.SetActive(true);
@@ -538,44 +537,44 @@ public class WorldSelect : MonoBehaviour
     public void CallNextWorld()
     {
         
-        // The ranges overlap like those in UnlockButtons. At stageReached 11 with 5 batteries,
-        // world 3 wins over world 2.
-        if((stageReached > 5 && stageReached <= 11) && batteryGQtd > 1)
+        // The tests match those in UnlockButtons. At stageReached 11 with 5 batteries, world 3
+        // wins over world 2.
+        if((stageReached > 5) && batteryGQtd > 1)
         {
             CallArea2();
         }
 
-        if ((stageReached > 10 && stageReached <= 16) && batteryGQtd > 4)
+        if ((stageReached > 10) && batteryGQtd > 4)
         {
             CallArea3();
         }
 
-        if ((stageReached > 15 && stageReached <= 21) && batteryGQtd > 9)
+        if ((stageReached > 15) && batteryGQtd > 9)
         {
             CallArea4();
         }
 
-        if ((stageReached > 20 && stageReached <= 26) && batteryGQtd > 14)
+        if ((stageReached > 20) && batteryGQtd > 14)
         {
             CallArea5();
         }
 
-        if ((stageReached > 25 && stageReached <= 31) && batteryGQtd > 19)
+        if ((stageReached > 25) && batteryGQtd > 19)
         {
             CallArea6();
         }
 
-        if ((stageReached > 30 && stageReached <= 36) && batteryGQtd > 24)
+        if ((stageReached > 30) && batteryGQtd > 24)
         {
             CallArea7();
         }
 
-        if ((stageReached > 35 && stageReached <= 41) && batteryGQtd > 29)
+        if ((stageReached > 35) && batteryGQtd > 29)
         {
             CallArea8();
         }
 
-        if ((stageReached > 40 && stageReached <= 46) && batteryGQtd > 34)
+        if ((stageReached > 40) && batteryGQtd > 34)
         {
             CallArea9();
         }

@@ -69,7 +69,11 @@ public class MenuTests
         Game.Run("wait 0.02");
         Assert.True(Game.Shown("Requirement3"));
         Assert.False(Game.Shown("Requirement1") || Game.Shown("Requirement2") || Game.Shown("Requirement4"));
-        Assert.False(Game.Get<Button>("Next1Button").interactable);
+        // Worlds already earned stay open past their stages, and the menu opens on the furthest.
+        Assert.True(Game.Get<Button>("Next2Button").interactable && Game.Shown("Next2Image"));
+        Assert.False(Game.Get<Button>("Next3Button").interactable);
+        Game.Run("wait 3");
+        Assert.Equal(-700, ((RectTransform)Game.Find("MenuContainer").transform).anchoredPosition3D.x, 0);
     }
 
     [Fact]

@@ -75,6 +75,9 @@ public class StageTests
         Game.Run("wait 0.2");
         Assert.True(Game.Shown("GameOverPanel"));
         Assert.Single(Sounds.played.FindAll(s => s == "batteryEndSfx"));
+        Game.Find("GameOverPanel").SetActive(false);
+        Game.Run("wait 0.1");
+        Assert.False(Game.Shown("GameOverPanel"));  // game over is called once, not every frame
     }
 
     [Fact]

@@ -7,6 +7,7 @@ public class TitleScreenTests
     [Theory]
     [InlineData(11, 5, "World3")]  // 11 matches worlds 2 and 3; the later check wins
     [InlineData(48, 40, "World10")]
+    [InlineData(30, 12, "World4")]  // past world 4's stages, short of world 5's batteries
     [InlineData(7, 0, null)]  // no range matches: the background is left as it is
     public void BackgroundFollowsSavedProgress(int stageReached, int batteryG, string sprite)
     {
