@@ -334,7 +334,7 @@ public class PlayerController : MonoBehaviour
 
     IEnumerator Particle()
     {
-        GameObject CloneDamageParticle = Instantiate(damageParticle, transform.position, transform.rotation) as GameObject;
+        GameObject CloneDamageParticle = Instantiate(damageParticle, transform.position, transform.rotation);
         yield return new WaitForSeconds(.45f);
         Destroy(CloneDamageParticle);
         yield return null;
