@@ -186,11 +186,8 @@ public class TitleScreen : MonoBehaviour {
 		}
 	}
 	public void ConfirmExitGame () 
-	
-		{
-		{
-			Application.Quit();
-		}
+	{
+		Application.Quit();
 	}
 	public void CancelExitGame ()
 	{
